@@ -1,0 +1,39 @@
+using UnityEngine;
+
+public class CameraFollowsTarget : MonoBehaviour {
+	public Transform target;
+	
+	public bool lookAtTarget;
+	
+	public float laneSide = 1;
+	
+	Vector3 cameraPos;
+	Vector3 targetPos;
+	
+	/// <summary>
+	/// Flipping laneSide flips the sign of the camera's z on each frame's lerp, moving it to the
+	/// other side.
+	/// </summary>
+	void SwitchLane() {
+		laneSide *= -1;
+	}
+	
+	void Start () {
+		cameraPos = transform.position;
+		targetPos = target.position;
+	}
+	
+	void Update () {
+	}
+	
+	void FixedUpdate () {
+		// Only x follows the target; y is kept as it is.
+		cameraPos = Vector3.Lerp(cameraPos, new Vector3(target.position.x, cameraPos.y, cameraPos.z*laneSide), Time.deltaTime*6);
+		targetPos = Vector3.Lerp(targetPos, target.position, Time.deltaTime*6);
+		
+		transform.position = cameraPos;
+		if(lookAtTarget) {
+			transform.LookAt(targetPos);	
+		}
+	}
+}
