@@ -49,7 +49,7 @@ public class BackgroundManager : MonoBehaviour {
                     if(angularCameraMvtY) {
 						// Turn speed in degrees per second; DeltaAngle handles the jump from 0 to
 						// 360, e.g. 359 to 1 gives 2.
-						deltaAngleY = Mathf.DeltaAngle(movingCamera.transform.eulerAngles.y, previousAngleY)/Time.deltaTime;
+						deltaAngleY = Mathf.DeltaAngle(previousAngleY, movingCamera.transform.eulerAngles.y)/Time.deltaTime;
 					}
 					else {
 						// Speed is per second, so bckgCycleSpeed stays the same whatever the frame

@@ -9,10 +9,10 @@ public class CameraFollowsTarget : MonoBehaviour {
 	
 	Vector3 cameraPos;
 	Vector3 targetPos;
+	float startZ;
 	
 	/// <summary>
-	/// Flipping laneSide flips the sign of the camera's z on each frame's lerp, moving it to the
-	/// other side.
+	/// Flipping laneSide moves the camera's z toward the other side of the track: minus its start z.
 	/// </summary>
 	void SwitchLane() {
 		laneSide *= -1;
@@ -21,6 +21,7 @@ public class CameraFollowsTarget : MonoBehaviour {
 	void Start () {
 		cameraPos = transform.position;
 		targetPos = target.position;
+		startZ = cameraPos.z;
 	}
 	
 	void Update () {
@@ -28,7 +29,7 @@ public class CameraFollowsTarget : MonoBehaviour {
 	
 	void FixedUpdate () {
 		// Only x follows the target; y is kept as it is.
-		cameraPos = Vector3.Lerp(cameraPos, new Vector3(target.position.x, cameraPos.y, cameraPos.z*laneSide), Time.deltaTime*6);
+		cameraPos = Vector3.Lerp(cameraPos, new Vector3(target.position.x, cameraPos.y, startZ*laneSide), Time.deltaTime*6);
 		targetPos = Vector3.Lerp(targetPos, target.position, Time.deltaTime*6);
 		
 		transform.position = cameraPos;

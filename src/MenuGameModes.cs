@@ -90,16 +90,7 @@ public class MenuGameModes : AnimatedPopup {
 	}
 	
 	public void ResetCtryFlag() {
-		CountryManager.Country country = CountryManager.manager.GetCountry(PlayerManager.manager.currentCountry);
-		if (country != null) {
-			sprTxtSupportedCtryName.Text = country.name;
-			if (country.hasFlag) {
-				sprCurrentCtryFlagButton.SetUVsFromPixelCoords(new Rect(country.posOnMap.x * 64f, country.posOnMap.y * 64f, 64f, 64f));
-			}
-			else {
-				sprCurrentCtryFlagButton.SetUVsFromPixelCoords(new Rect(961f, 961f, 63f, 63f));
-			}
-		}
+		CountryManager.manager.ShowCountry(PlayerManager.manager.currentCountry, sprTxtSupportedCtryName, sprCurrentCtryFlagButton.SetUVsFromPixelCoords);
 	}
 	
 	void Start() {
@@ -121,13 +112,12 @@ public class MenuGameModes : AnimatedPopup {
 		if (currGameModeButton == gameModeButton) {
 			Menu.manager.GameModeHasBeenChosen(gameModeButton.gameMode);
 		} else {
-			currGameModeButton = gameModeButton;
-			ResetGameModeInformations(gameModeButton);
-			// currGameModeButton has just been set, so this removes the swing from the newly
-			// chosen button, and the next line puts it back.
+			// The swing is removed from the button chosen before, then put on the new one.
 			if (currGameModeButton != null) {
                 RemoveScaleSwingEffectFromTarget(currGameModeButton.button.transform);
 			}
+			currGameModeButton = gameModeButton;
+			ResetGameModeInformations(gameModeButton);
             AddScaleSwingEffectToTarget(gameModeButton.button.transform, .25f, .5f, 1.15f);
 		}
 	}

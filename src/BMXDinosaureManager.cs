@@ -1,0 +1,3 @@
+// The BMX dinosaurs, recycled as ObjectRecyclerManagement does.
+public class BMXDinosaureManager : ObjectRecyclerManagement {
+}

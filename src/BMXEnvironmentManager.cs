@@ -1,0 +1,3 @@
+// The BMX scenery, recycled as ObjectRecyclerManagement does.
+public class BMXEnvironmentManager : ObjectRecyclerManagement {
+}

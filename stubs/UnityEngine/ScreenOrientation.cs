@@ -1,0 +1,4 @@
+// Stand-in for Unity's ScreenOrientation (which way round the screen is held).
+namespace UnityEngine {
+	public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4 }
+}
