@@ -57,7 +57,7 @@ public static class Program
 	}
 
 	/// <summary>Waits for the BMX event to start, moves the rider as physics would, then shows the result screen.</summary>
-	static void Ride(float speed)
+	public static void Ride(float speed)
 	{
 		StepUntil(() => AthleticEvent.manager && !GameManager.manager.eventLoadingScreenIsDisplayed);
 		Console.WriteLine("BMX level " + (GameManager.manager.Level + 1) + ", objective " + AthleticEvent.manager.objective + " s, riding at " + speed);
@@ -67,7 +67,7 @@ public static class Program
 		Show("Result screen", Find<EventResultsScreen>());
 	}
 
-	static void StepUntil(Func<bool> done)
+	public static void StepUntil(Func<bool> done)
 	{
 		for (int i = 0; i < 5000 && !done(); i++) Host.Step();
 		if (!done()) throw new Exception("the game did not get there");

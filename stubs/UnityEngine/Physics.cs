@@ -1,6 +1,4 @@
-// Stand-in for Unity's physics types: ForceMode, Rigidbody, Collider, CapsuleCollider, MeshCollider,
-// PhysicMaterial, Collision, ContactPoint. No gravity and no collision detection: the host steps
-// the bodies and delivers the collisions.
+// Stand-in for Unity's physics types (Rigidbody, colliders, Collision; no gravity and no collision detection: the host steps bodies and delivers collisions).
 namespace UnityEngine {
 	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
 
