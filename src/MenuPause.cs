@@ -1,24 +1,15 @@
 using UnityEngine;
 
 /// <summary>
-/// Pause popup: shows the player's credits.
+/// Pause popup: shows the player's credits as the market does.
 /// </summary>
-public class MenuPause : MonoBehaviour {
+public class MenuPause : MenuMarket {
 
-	public static MenuPause manager;
-	public SpriteText sprTxtCredits;
+	public static new MenuPause manager;
 
 	void Awake() {
 		if (!manager) {
 			manager = this;
 		}
-	}
-
-	void Start() {
-		SetCredits();
-	}
-
-	public void SetCredits() {
-		sprTxtCredits.Text = CreditsManager.manager.credits.ToString();
 	}
 }
