@@ -90,6 +90,6 @@ public static class Program
 	{
 		Console.WriteLine("== " + title);
 		foreach (SpriteText text in screen.GetComponentsInChildren<SpriteText>(false))
-			if (text.Text != null && text.Text.Length > 1) Console.WriteLine("   " + text.name + ": " + text.Text.Replace("\n", " "));
+			if (!string.IsNullOrEmpty(text.Text) && !(text.name == "label" && text.Text.Length == 1)) Console.WriteLine("   " + text.name + ": " + text.Text.Replace("\n", " "));
 	}
 }

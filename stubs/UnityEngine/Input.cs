@@ -3,7 +3,6 @@ namespace UnityEngine {
 	public static class Input {
 		public static int touchCount { get { return Host.touches.Length; } }
 		public static Touch[] touches { get { return (Touch[])Host.touches.Clone(); } }
-		public static Touch GetTouch(int index) { return Host.touches[index]; }
 		/// True during the frame after Host.MouseButtonUp(button).
 		public static bool GetMouseButtonUp(int button) { return Host.mouseUpNow.Contains(button); }
 	}

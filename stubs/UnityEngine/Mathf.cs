@@ -38,13 +38,5 @@ namespace UnityEngine {
 			if (d > 180) d -= 360;
 			return d;
 		}
-
-		public static bool Approximately(float a, float b) {
-			return Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8);
-		}
-
-		/// Halves go to the even number, like Unity's.
-		public static int RoundToInt(float f) { return (int)Math.Round(f); }
-		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 	}
 }

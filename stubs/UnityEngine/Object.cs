@@ -62,11 +62,6 @@ namespace UnityEngine {
 			return (Object[])result;
 		}
 
-		public static Object FindObjectOfType(Type type) {
-			Object[] found = FindObjectsOfType(type);
-			return found.Length > 0 ? found[0] : null;
-		}
-
 		// Instantiate: a new GameObject tree with new components, then their public (for engine types: all)
 		// fields copied; references into the copied tree point at the copies. Awake runs once all is set.
 		static Object Clone(Object original, bool placed, Vector3 position, Quaternion rotation) {

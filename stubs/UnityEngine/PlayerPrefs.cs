@@ -46,9 +46,6 @@ namespace UnityEngine {
 		public static void SetFloat(string key, float value) { Prefs[key] = value; Save(); }
 		public static void SetString(string key, string value) { Prefs[key] = value ?? ""; Save(); }
 
-		public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
-		public static void DeleteKey(string key) { Prefs.Remove(key); Save(); }
-		public static void DeleteAll() { Prefs.Clear(); Save(); }
 
 		static string Escape(string s) { return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r"); }
 

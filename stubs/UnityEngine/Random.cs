@@ -27,6 +27,5 @@ namespace UnityEngine {
 			}
 		}
 
-		public static Vector3 insideUnitSphere { get { return onUnitSphere * Mathf.Pow(value, 1f / 3f); } }
 	}
 }

@@ -59,7 +59,6 @@ namespace UnityEngine {
 		}
 
 		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 
 		/// A child by name, or by a path of names separated by '/'; null when there is none.
 		public Transform Find(string name) {
