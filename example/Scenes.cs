@@ -183,12 +183,20 @@ public static class Scenes
 		return p;
 	}
 
-	static GameObject ResultScreenPrefab(string name)
+	/// <summary>A screen prefab with its sound and the three medals.</summary>
+	static T ScreenPrefab<T>(string name, out GameObject[] medals) where T : MonoBehaviour
 	{
 		GameObject p = Host.CreatePrefab(name);
 		p.AddComponent<AudioSource>();
-		EventResultsScreen ers = p.AddComponent<EventResultsScreen>();
-		ers.medalsGO = new[] { Child("bronze", p.transform), Child("silver", p.transform), Child("gold", p.transform) };
+		medals = new[] { Child("bronze", p.transform), Child("silver", p.transform), Child("gold", p.transform) };
+		return p.AddComponent<T>();
+	}
+
+	static GameObject ResultScreenPrefab(string name)
+	{
+		EventResultsScreen ers = ScreenPrefab<EventResultsScreen>(name, out GameObject[] medals);
+		GameObject p = ers.gameObject;
+		ers.medalsGO = medals;
 		Fill(ers);
 		Child("background", p.transform).AddComponent<RescaleQuadToFitScreenSize>();
 		ers.sprTxtEventName.gameObject.AddComponent<XPositionGUIElement>();
@@ -217,10 +225,9 @@ public static class Scenes
 
 	static GameObject SessionScreenPrefab(string name)
 	{
-		GameObject p = Host.CreatePrefab(name);
-		p.AddComponent<AudioSource>();
-		EventSessionScreen ess = p.AddComponent<EventSessionScreen>();
-		ess.medalsGO = new[] { Child("bronze", p.transform), Child("silver", p.transform), Child("gold", p.transform) };
+		EventSessionScreen ess = ScreenPrefab<EventSessionScreen>(name, out GameObject[] medals);
+		GameObject p = ess.gameObject;
+		ess.medalsGO = medals;
 		Fill(ess);
 		ess.coefScaleSwing = 1.2f;
 		ess.durationSwing = 0.1f;
