@@ -3,8 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The countries a player can support, listed in the scene, and the display of one country's name
-/// and flag.
+/// The countries a player can support, listed in the scene.
 /// </summary>
 public class CountryManager : MonoBehaviour {
 
@@ -41,20 +40,4 @@ public class CountryManager : MonoBehaviour {
 		return null;
 	}
 
-	/// <summary>
-	/// Shows the country's name and its flag cell (64x64 pixel cells in the flag atlas, a fallback
-	/// cell for a country without a flag). Nothing changes for an unknown code.
-	/// </summary>
-	public void ShowCountry(string code, SpriteText sprTxtName, Action<Rect> setFlagUVs) {
-		Country country = GetCountry(code);
-		if (country != null) {
-			sprTxtName.Text = country.name;
-			if (country.hasFlag) {
-				setFlagUVs(new Rect(country.posOnMap.x * 64f, country.posOnMap.y * 64f, 64f, 64f));
-			}
-			else {
-				setFlagUVs(new Rect(961f, 961f, 63f, 63f));
-			}
-		}
-	}
 }

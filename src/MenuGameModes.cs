@@ -90,7 +90,16 @@ public class MenuGameModes : AnimatedPopup {
 	}
 	
 	public void ResetCtryFlag() {
-		CountryManager.manager.ShowCountry(PlayerManager.manager.currentCountry, sprTxtSupportedCtryName, sprCurrentCtryFlagButton.SetUVsFromPixelCoords);
+		CountryManager.Country country = CountryManager.manager.GetCountry(PlayerManager.manager.currentCountry);
+		if (country != null) {
+			sprTxtSupportedCtryName.Text = country.name;
+			if (country.hasFlag) {
+				sprCurrentCtryFlagButton.SetUVsFromPixelCoords(new Rect(country.posOnMap.x * 64f, country.posOnMap.y * 64f, 64f, 64f));
+			}
+			else {
+				sprCurrentCtryFlagButton.SetUVsFromPixelCoords(new Rect(961f, 961f, 63f, 63f));
+			}
+		}
 	}
 	
 	void Start() {

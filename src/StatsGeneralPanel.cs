@@ -20,6 +20,15 @@ public class StatsGeneralPanel : MonoBehaviour {
 	}
 
 	public void ResetCtryFlag() {
-		CountryManager.manager.ShowCountry(PlayerManager.manager.currentCountry, sprTxtCountryName, sprCountryFlag.SetUVsFromPixelCoords);
+		CountryManager.Country country = CountryManager.manager.GetCountry(PlayerManager.manager.currentCountry);
+		if (country != null) {
+			sprTxtCountryName.Text = country.name;
+			if (country.hasFlag) {
+				sprCountryFlag.SetUVsFromPixelCoords(new Rect(country.posOnMap.x * 64f, country.posOnMap.y * 64f, 64f, 64f));
+			}
+			else {
+				sprCountryFlag.SetUVsFromPixelCoords(new Rect(961f, 961f, 63f, 63f));
+			}
+		}
 	}
 }
