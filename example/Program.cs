@@ -38,10 +38,10 @@ public static class Program
 		Host.Step();
 		Show("Loading screen", Find<EventLoadingScreen>());
 
-		Ride(12f);
+		Ride(true);
 		Host.MouseButtonUp(0);
 		Host.Step();
-		Ride(8f);
+		Ride(false);
 		Host.MouseButtonUp(0);
 		Host.Step(2);
 		StepUntil(() => Find<EventSessionScreen>() != null);
@@ -56,13 +56,16 @@ public static class Program
 		return 0;
 	}
 
-	/// <summary>Waits for the BMX event to start, moves the rider as physics would, then shows the result screen.</summary>
-	public static void Ride(float speed)
+	/// <summary>Waits for the BMX event to start, rides it with a finger held to the end or lifted after the first touch, then shows the result screen.</summary>
+	public static void Ride(bool hold)
 	{
 		StepUntil(() => AthleticEvent.manager && !GameManager.manager.eventLoadingScreenIsDisplayed);
-		Console.WriteLine("BMX level " + (GameManager.manager.Level + 1) + ", objective " + AthleticEvent.manager.objective + " s, riding at " + speed);
-		Find<BMXRider>().rigidbody.velocity = Vector3.right * speed;
+		Console.WriteLine("BMX level " + (GameManager.manager.Level + 1) + ", objective " + AthleticEvent.manager.objective + " s, " + (hold ? "a finger held" : "a finger lifted early"));
+		Host.SetTouches(new Touch { phase = TouchPhase.Stationary });
+		Host.Step();
+		if (!hold) Host.SetTouches();
 		StepUntil(() => GameManager.manager.eventResultScreenIsDisplayed);
+		Host.SetTouches();
 		Host.Step(100);
 		Show("Result screen", Find<EventResultsScreen>());
 	}

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The BMX rider: starts the chrono when the ride starts and ends the event once the distance is ridden.
+/// The BMX rider: the first touch starts the ride and the chrono; a finger held speeds it up, none
+/// slows it down; it ends the event once the distance is ridden.
 /// </summary>
 public class BMXRider : MonoBehaviour {
 
@@ -10,6 +11,7 @@ public class BMXRider : MonoBehaviour {
 
 	private bool rideStarted;
 	private bool rideOver;
+	private float currSpeed;
 
 	public float distanceAchieved {
 		get { return transform.position.x - startPosition.x; }
@@ -49,13 +51,22 @@ public class BMXRider : MonoBehaviour {
 		if(rideOver)
 			return;
 
-		// The ride starts with the first move forward.
-		if(!rideStarted && (rigidbody.velocity.x > 0 || distanceAchieved > 0)) {
+		BMXVariables vars = BMXVariables.manager;
+		if(!rideStarted) {
+			// The rider waits for the first touch.
+			if(Input.touchCount == 0)
+				return;
 			rideStarted = true;
+			currSpeed = Mathf.Lerp(vars.bikerMinSpeed, vars.bikerMaxSpeed, vars.bikerRelStartSpeed);
 			TimeManager.manager.StartChrono();
 		}
+		else if(Input.touchCount > 0)
+			currSpeed = Mathf.Lerp(currSpeed, vars.bikerMaxSpeed, Time.smoothDeltaTime*4);
+		else
+			currSpeed = Mathf.Lerp(currSpeed, vars.bikerMinSpeed, Time.smoothDeltaTime*2);
+		rigidbody.velocity = Vector3.right*currSpeed;
 
-		if(rideStarted && distanceAchieved >= BMXVariables.manager.distanceToRide) {
+		if(distanceAchieved >= BMXVariables.manager.distanceToRide) {
 			rideOver = true;
 			AthleticEvent.manager.ActionIsOver();
 		}

@@ -21,7 +21,7 @@ public class SessionTests
 	{
 		Started();
 		AthleticEvent ev = AthleticEvent.manager;
-		if (ev is BMXEvent) Program.Ride(win ? 25f : 5f);
+		if (ev is BMXEvent) Program.Ride(win);
 		else { ev.EventIsOverFinished(win ? ev.objective + 2 : ev.objective - 1, win, win); Host.Step(100); }
 		return Results();
 	}
@@ -132,13 +132,13 @@ public class SessionTests
 		World.Tap("Mode_singleEvent");
 		World.Tap("Mode_singleEvent");
 		World.Tap("BMX");
-		Program.Ride(12f);
+		Program.Ride(true);
 		Assert.Equal(0, GameManager.manager.Level);
 		Click();
 		Host.Step();
 		Assert.Equal(1, GameManager.manager.Level);
 		Assert.False(World.Find<EventLoadingScreen>().sprTxtLevel.gameObject.active);
-		Program.Ride(8f);
+		Program.Ride(false);
 		Assert.False(Results().result.objectiveReached);
 		Click();
 		Host.Step(100);
@@ -183,15 +183,15 @@ public class SessionTests
 	{
 		World.Start();
 		GameManager.manager.StartSingleEventSession(Setup("BMX"), 0);
-		Program.Ride(12f);
+		Program.Ride(true);
 		Assert.Equal(50, Results().result.objectiveFirstTimePts);
 		Assert.True(Results().newMsgGO.active);
 		// The same ride at the next launch: neither first-time points nor record, the rest as before.
 		World.Relaunch();
 		GameManager.manager.StartSingleEventSession(Setup("BMX"), 0);
-		Program.Ride(12f);
+		Program.Ride(true);
 		AthleticEventsSetup.Result r = Results().result;
-		Assert.Equal(new[] { 0, 0, 100, 16, 116, 10 }, new[] { r.recordBeatenPts, r.objectiveFirstTimePts, r.objectivePts, r.bonusPts, r.totalPoints, r.credits });
+		Assert.Equal(new[] { 0, 0, 100, 32, 132, 10 }, new[] { r.recordBeatenPts, r.objectiveFirstTimePts, r.objectivePts, r.bonusPts, r.totalPoints, r.credits });
 		Assert.False(r.recordBeaten);
 		Assert.False(Results().newMsgGO.active);
 		Assert.False(Results().sprTxtRecord.gameObject.active);
@@ -222,7 +222,7 @@ public class SessionTests
 		World.Start();
 		GameManager.manager.StartSingleEventSession(Setup("BMX"), 0);
 		Started();
-		World.Find<BMXRider>().rigidbody.velocity = Vector3.right * 12;
+		Host.SetTouches(new Touch { phase = TouchPhase.Stationary });
 		Program.StepUntil(() => GameManager.manager.eventResultScreenIsDisplayed);
 		EventResultsScreen screen = Results();
 		List<string> shown = new List<string>();
@@ -231,13 +231,13 @@ public class SessionTests
 			Host.Step();
 			if (shown.LastOrDefault() != screen.sprTxtTotalPts.Text) shown.Add(screen.sprTxtTotalPts.Text);
 		}
-		Assert.Equal(new[] { "0 pts", "50 pts", "200 pts", "216 pts" }, shown);
-		Assert.Equal("216 pts", screen.sprTxtGlobalScore.Text);
+		Assert.Equal(new[] { "0 pts", "50 pts", "200 pts", "232 pts" }, shown);
+		Assert.Equal("232 pts", screen.sprTxtGlobalScore.Text);
 		Assert.Equal("SINGLE EVENT", screen.sprTxtGlobalScoreLabel.Text);
 		Assert.Equal("Well played !", screen.sprTxtSuccessFail.Text);
-		Assert.Equal("Result: 8.32 s", screen.sprTxtResult.Text);
+		Assert.Equal("Result: 6.76 s", screen.sprTxtResult.Text);
 		Assert.Equal("Objective reached: 10.00 s", screen.sprTxtReachedObjective.Text);
-		Assert.Equal("Bonus: 1.68 s", screen.sprTxtBonus.Text);
+		Assert.Equal("Bonus: 3.24 s", screen.sprTxtBonus.Text);
 		Assert.Equal("+ 10", screen.sprTxtCredits.Text);
 		Assert.Equal("Record !", screen.sprTxtRecord.Text);
 		Assert.Equal("Lvl 1", screen.sprTxtEventProgress.Text);
@@ -257,7 +257,7 @@ public class SessionTests
 	{
 		World.Start();
 		GameManager.manager.StartSingleEventSession(Setup("BMX"), 0);
-		Program.Ride(9f);
+		Program.Ride(false);
 		Click();
 		Host.Step(100);
 		EventSessionScreen session = Session();
@@ -274,7 +274,7 @@ public class SessionTests
 		World.Tap("Replay");
 		Assert.True(Session() == null);
 		Assert.True(GameManager.manager.eventLoadingScreenIsDisplayed);
-		Program.Ride(9f);
+		Program.Ride(false);
 		Click();
 		Host.Step(100);
 		World.Tap("Home");
@@ -307,33 +307,40 @@ public class SessionTests
 
 	// 14. BMX event
 
-	[Fact]
-	public void BMXRideTimedFromTheFirstMoveWithBonuses()
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void BMXRideTimedFromTheFirstTouch_HeldReachesTheObjective_LetGoMissesIt(bool held)
 	{
 		World.Start();
 		GameManager.manager.StartSingleEventSession(Setup("BMX"), 0);
 		Started();
 		AchievedVSObjective hud = AchievedVSObjective.manager;
+		Rigidbody rider = World.Find<BMXRider>().rigidbody;
 		Assert.Equal(10f, AthleticEvent.manager.objective);
 		Assert.Equal("100", hud.sprTxtObjective.Text);
 		Host.Step(50);
 		Assert.Equal(0f, TimeManager.manager.elapsedTime);
 		Assert.Equal("0", hud.sprTxtAchieved.Text);
-		// 100 m at 9 m/s: 11.1 s, over the objective of 10 s unless a bonus comes.
-		World.Find<BMXRider>().rigidbody.velocity = Vector3.right * 9;
-		Host.Step(250);
-		Assert.InRange(TimeManager.manager.elapsedTime, 4.9f, 5.1f);
-		Assert.InRange(int.Parse(hud.sprTxtAchieved.Text), 44, 46);
+		Assert.Equal(0f, rider.velocity.x);
+		// The first touch starts the ride at the start speed (10 m/s) and the chrono.
+		Host.SetTouches(new Touch { phase = TouchPhase.Stationary });
+		Host.Step();
+		Assert.Equal(10f, rider.velocity.x);
+		Host.Step(49);
+		Assert.InRange(TimeManager.manager.elapsedTime, 0.97f, 1.01f);
+		Assert.InRange(rider.velocity.x, 14.9f, 15f);
+		if (!held) Host.SetTouches();
+		Host.Step(50);
+		Assert.InRange(rider.velocity.x, held ? 14.99f : 5f, held ? 15f : 6.5f);
 		AthleticEvent.manager.SendMessage("IncreaseBonus");
 		Host.Step();
-		Assert.InRange(float.Parse(TimeAndMetrics.manager.perfTime[0].Text, System.Globalization.CultureInfo.InvariantCulture), 2.9f, 3.1f);
+		Assert.InRange(float.Parse(TimeAndMetrics.manager.perfTime[0].Text, System.Globalization.CultureInfo.InvariantCulture), 0f, 0.05f);
 		Assert.True(World.Find<SpriteText>(t => t.Text == "-2 s") != null);
 		Program.StepUntil(() => GameManager.manager.eventResultScreenIsDisplayed);
 		AthleticEventsSetup.Result r = Results().result;
-		Assert.InRange(r.performance, 9.0f, 9.2f);
 		Assert.Equal(TimeManager.manager.elapsedTime - 2, r.performance);
-		Assert.True(r.objectiveReached);
-		Assert.True(r.recordBeaten);
+		Assert.Equal(held, r.objectiveReached);
 	}
 
 	[Theory]
