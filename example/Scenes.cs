@@ -444,13 +444,13 @@ public static class Scenes
 		opponent.boxerHuman = boxer;
 		opponent.glove = Child("Glove", opponent.transform).transform;
 		opponent.glove.position = new Vector3(0, 0, 3);
-		opponent.moveAmp = new Vector2(1, 1);
+		opponent.moveAmp = new Vector2(1, 3);
 		opponent.timeBetween2Hits = 2;
 	}
 
 	static void BuildFootball()
 	{
-		BuildEvent<AthleticEvent>("Football");
+		BuildEvent<FootballEvent>("Football");
 		FootballVariables vars = Manager<FootballVariables>("FootballVariables");
 		vars.eventName = "Football";
 		vars.nSetups = 1;

@@ -207,14 +207,20 @@ public class SceneTests
 		Host.Step(40);
 		Assert.Equal(0f, boxer.gloveLeft.position.y, 2);
 
-		// The scene's opponent strikes within 2.5 of a glove in x and y (3 away in z): blocked.
-		Program.StepUntil(() => opponent.isHitting);
-		Assert.Equal(1f, Mathf.Abs(opponent.glove.position.x), 0);
-		Assert.False(boxer.ouch.gameObject.active);
-		opponent.moveAmp = new Vector2(6, 6);
-		Program.StepUntil(() => !opponent.isHitting);
-		Program.StepUntil(() => opponent.isHitting);
-		Assert.True(boxer.ouch.gameObject.active);
+		// The gloves guard mid height at x = -1 and 1; the opponent strikes at x = -1 or 1 and
+		// y = -3, 0 or 3: a mid-height strike is blocked, a high or low one lands ("ouch").
+		bool blocked = false, landed = false;
+		for (int i = 0; i < 6 && !(blocked && landed); i++)
+		{
+			Program.StepUntil(() => opponent.isHitting);
+			bool unguarded = Mathf.Abs(opponent.glove.position.y) > 2;
+			Assert.Equal(1f, Mathf.Abs(opponent.glove.position.x), 0);
+			Assert.Equal(unguarded, boxer.ouch.gameObject.active);
+			blocked |= !unguarded;
+			landed |= unguarded;
+			Program.StepUntil(() => !opponent.isHitting);
+		}
+		Assert.True(blocked && landed);
 	}
 
 	[Fact]
@@ -224,7 +230,6 @@ public class SceneTests
 		Enter("Football");
 		Host.Step(30);
 		FootballRacket racket = FootballRacket.manager;
-		racket.Init();
 		GameObject.Find("FootLeft").transform.position = new Vector3(1, 0, 0);
 		GameObject.Find("FootRight").transform.position = new Vector3(2, 0, 0);
 		Host.Step();
@@ -273,7 +278,6 @@ public class SceneTests
 		Enter("Football");
 		Host.Step(30);
 		FootballRacket racket = FootballRacket.manager;
-		racket.Init();
 		Collider ball = GameObject.Find("Ball").collider;
 		for (int i = 1; i <= 11; i++)
 		{
