@@ -73,12 +73,11 @@ public class EventVariables : MonoBehaviour
 			foreach( KeyValuePair< string, Variable > node in listSetups[ indexSetup ].dicoVariables )
 			{
 				writer.WriteStartElement( node.Value.name );
-				// Floats are written and parsed with the current culture. A file saved under a
-				// culture that uses a decimal comma will not parse under one that uses a dot, and
-				// the reverse.
-				writer.WriteAttributeString( "min", node.Value.min.ToString() );
-				writer.WriteAttributeString( "max", node.Value.max.ToString() );
-				writer.WriteAttributeString( "value", node.Value.value.ToString() );
+				// Floats are written and parsed with dot decimals, as in the default setup asset,
+				// whatever the device's culture.
+				writer.WriteAttributeString( "min", node.Value.min.ToString( System.Globalization.CultureInfo.InvariantCulture ) );
+				writer.WriteAttributeString( "max", node.Value.max.ToString( System.Globalization.CultureInfo.InvariantCulture ) );
+				writer.WriteAttributeString( "value", node.Value.value.ToString( System.Globalization.CultureInfo.InvariantCulture ) );
 				writer.WriteEndElement();
 			}
 			
@@ -112,9 +111,9 @@ public class EventVariables : MonoBehaviour
 		{			
 			// Add Variable(s) within the dictionary for this setup
 			listSetups[ indexSetup ].dicoVariables.Add( node.Name, new Variable( node.Name,
-																				 float.Parse( node.Attributes[ "min" ].Value ),
-																				 float.Parse( node.Attributes[ "max" ].Value ),
-																				 float.Parse( node.Attributes[ "value" ].Value )
+																				 float.Parse( node.Attributes[ "min" ].Value, System.Globalization.CultureInfo.InvariantCulture ),
+																				 float.Parse( node.Attributes[ "max" ].Value, System.Globalization.CultureInfo.InvariantCulture ),
+																				 float.Parse( node.Attributes[ "value" ].Value, System.Globalization.CultureInfo.InvariantCulture )
 																				) );
 		}
 		

@@ -432,4 +432,18 @@ public class SceneTests
 		Enter("BMX");
 		Assert.Equal(250f, BMXVariables.manager.distanceToRide);
 	}
+
+	[Fact]
+	public void EventVariables_DotDecimalsLoadUnderADecimalCommaCulture()
+	{
+		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("fr-FR");
+		try
+		{
+			World.Start();
+			Enter("BMX");
+			Assert.Equal(0.5f, BMXVariables.manager.bikerRelStartSpeed);
+		}
+		finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+	}
 }
