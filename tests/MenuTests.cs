@@ -1,4 +1,4 @@
-// The Menu scene and its popups (GAPS §7, jobs 1-6), driven as a player would: taps and frames.
+// The Menu scene and its popups, driven as a player would: taps and frames.
 using System;
 using System.Linq;
 using UnityEngine;

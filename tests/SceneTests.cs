@@ -1,4 +1,4 @@
-// Jobs 12 and 15-20 (GAPS §7): GameManager helpers, the BMX bike, boxing, the football racket,
+// GameManager helpers, the BMX bike, boxing, the football racket,
 // cameras, backgrounds and event variables, in the example's scenes.
 using System;
 using System.IO;
