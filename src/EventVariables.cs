@@ -30,22 +30,22 @@ public class EventVariables : MonoBehaviour
 				
 		// Only public instance members declared on this class are matched by name against the
 		// setup's variables. Members that have no entry keep their current values.
-		MemberInfo[] fields = this.GetType ().GetMembers (BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+		MemberInfo[] members = this.GetType ().GetMembers (BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
 		
 		//////////////////////////////////////
 		// Forearch public variabl of Child //
 		//////////////////////////////////////
-		foreach( MemberInfo var in fields )
+		foreach( MemberInfo member in members )
 		{
-			Variable test;
+			Variable variable;
 			
 			if( listSetups.Count > 0 )
 			{
 				// If found the variable into the dictionary
-				if( listSetups[ indexSetup ].dicoVariables.TryGetValue( var.Name, out test ) )
+				if( listSetups[ indexSetup ].dicoVariables.TryGetValue( member.Name, out variable ) )
 				{
 					// Set the field of the child
-					GetType().InvokeMember( test.name, BindingFlags.SetField | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly, null, this, new object[]{test.value} );
+					GetType().InvokeMember( variable.name, BindingFlags.SetField | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly, null, this, new object[]{variable.value} );
 				}
 			}
 		}
