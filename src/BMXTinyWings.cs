@@ -232,7 +232,7 @@ public class BMXTinyWings : MonoBehaviour {
                     // isGameOver makes sure the red tint and the delayed restart happen only once.
                     isGameOver = true;
 
-                    IRageSpline splineImpl = (object) GetComponent(typeof(RageSpline)) as IRageSpline;
+                    IRageSpline splineImpl = GetComponent(typeof(RageSpline)) as IRageSpline;
                     splineImpl.SetFillColor1(new Color(1, 0.2f, 0.2f)); 
 
                     splineImpl.RefreshMesh();

@@ -123,7 +123,7 @@ public class FootballRacket : MonoBehaviour
 			pos += f.position;
 		}
 		
-		pos/= (float)feet.Count;
+		pos/= feet.Count;
 		pos.z = -0.5f;
 		pos.y -= 0.125f;
 		

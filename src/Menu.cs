@@ -39,13 +39,13 @@ public class Menu : MonoBehaviour {
 	/// </summary>
 	public Boolean menuBuyCreditsIsDisplayed {
 		get {
-			return (Boolean)menuBuyCreditsGO;
+			return menuBuyCreditsGO;
 		}
 	}
 	
 	public Boolean chooseCountryPopupIsDisplayed {
 		get {
-			return (Boolean)menuChooseCountryGO;
+			return menuChooseCountryGO;
 		}
 	}
 	
@@ -54,7 +54,7 @@ public class Menu : MonoBehaviour {
 	/// </summary>
 	public Boolean canDisplayMainMenuAd {
 		get {
-            return (!(Boolean)menuGameModesGO && !(Boolean)menuOptionsGO && !(Boolean)menuMarketGO && !(Boolean)menuStatsGO && !(Boolean)menuChooseCountryGO && !(Boolean)menuHelpGO && !GameManager.manager.eventLoadingScreenIsDisplayed);
+            return (!menuGameModesGO && !menuOptionsGO && !menuMarketGO && !menuStatsGO && !menuChooseCountryGO && !menuHelpGO && !GameManager.manager.eventLoadingScreenIsDisplayed);
 		}
 	}
 
@@ -64,7 +64,7 @@ public class Menu : MonoBehaviour {
 	/// </summary>
 	public Boolean canDisplayOtherMenusAd {
 		get {
-            return (((Boolean)menuGameModesGO || (Boolean)menuOptionsGO || (Boolean)menuMarketGO || (Boolean)menuStatsGO || (Boolean)menuChooseCountryGO || (Boolean)menuHelpGO) && !(Boolean)MenuBuyCreditsIPHONE.manager && !GameManager.manager.eventLoadingScreenIsDisplayed);
+            return ((menuGameModesGO || menuOptionsGO || menuMarketGO || menuStatsGO || menuChooseCountryGO || menuHelpGO) && !MenuBuyCreditsIPHONE.manager && !GameManager.manager.eventLoadingScreenIsDisplayed);
 		}
 	}
 
@@ -123,7 +123,7 @@ public class Menu : MonoBehaviour {
 	}
 	
 	private void PlayButtonHasBeenHit() {
-		if ((Boolean)menuGameModesGO) {
+		if (menuGameModesGO) {
 			Destroy(menuGameModesGO);
 		}
 		menuGameModesGO = Instantiate(menuGameModesGOPrefab) as GameObject;
@@ -132,21 +132,21 @@ public class Menu : MonoBehaviour {
     }
 
 	private void OptionsButtonHasBeenHit() {
-		if ((Boolean)menuOptionsGO) {
+		if (menuOptionsGO) {
 			Destroy(menuOptionsGO);
 		}
 		menuOptionsGO = Instantiate(menuOptionsGOPrefab) as GameObject;
 	}
 	
 	private void MarketButtonHasBeenHit() {
-		if ((Boolean)menuMarketGO) {
+		if (menuMarketGO) {
 			Destroy(menuMarketGO);
 		}
 		menuMarketGO = Instantiate(menuMarketGOPrefab) as GameObject;
 	}
 	
 	private void StatsButtonHasBeenHit() {
-		if ((Boolean)menuStatsGO) {
+		if (menuStatsGO) {
 			Destroy(menuStatsGO);
 		}
 		menuStatsGO = Instantiate(menuStatsGOPrefab) as GameObject;
@@ -178,7 +178,7 @@ public class Menu : MonoBehaviour {
 			break;
 		// Single event opens another popup on top of the modes menu, which stays open.
 		case GameModesManager.GAME_MODES.singleEvent :
-			if ((Boolean)menuSingleEventGO) {
+			if (menuSingleEventGO) {
 				Destroy(menuSingleEventGO);
 			}
 			menuSingleEventGO = Instantiate(menuSingleEventGOPrefab) as GameObject;
@@ -190,7 +190,7 @@ public class Menu : MonoBehaviour {
 	}
 	
 	public void ChooseCountryHasBeenHit() {
-		if ((Boolean)menuChooseCountryGO) {
+		if (menuChooseCountryGO) {
 			Destroy(menuChooseCountryGO);
 		}
 		menuChooseCountryGO = Instantiate(menuChooseCountryGOPrefab) as GameObject;
@@ -202,7 +202,7 @@ public class Menu : MonoBehaviour {
 	}
 	
 	public void BuyCreditsHasBeenHit() {
-		if ((Boolean)menuBuyCreditsGO) {
+		if (menuBuyCreditsGO) {
 			Destroy(menuBuyCreditsGO);
 		}
         // Always opens the Android credits prefab; the iPhone prefab field is not used here.

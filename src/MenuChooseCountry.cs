@@ -69,8 +69,7 @@ public class MenuChooseCountry : MonoBehaviour {
             CountryManager.Country country = listCountry[i];
             if (country.name[0].Equals(character))
             {
-                UIListItemContainer listItem;
-                listItem = scrollListCountries.CreateItem(listCountriesItemPrefab, 0) as UIListItemContainer;
+                UIListItemContainer listItem = scrollListCountries.CreateItem(listCountriesItemPrefab, 0) as UIListItemContainer;
 
                 UIButton button = listItem.transform.Find("button").GetComponent<UIButton>();
                 button.Data = country;
@@ -112,13 +111,13 @@ public class MenuChooseCountry : MonoBehaviour {
         {
             // The letters W, X and Y are skipped, leaving 23 buttons.
             if (i == 22 || i == 23 || i == 24) continue;
-            char c = (char)(65 + i);
+            char c = (char)('A' + i);
 
             GameObject letterObj = Instantiate(letterPrefab) as GameObject;
             letterObj.transform.parent = transform;
             // Example: index 13 is in the second group at local index 1, so it goes to column 1,
             // row 0.
-            letterObj.transform.position = (index < nFirstCol ? positionFirstGroupOfLetters.position : positionSecondGroupOfLetters.position) + new Vector3(((float)(index % 2) * deltaPosLetters.x), -(float)((index < nFirstCol ? index : index - nFirstCol) / 2) * deltaPosLetters.y, 0f);
+            letterObj.transform.position = (index < nFirstCol ? positionFirstGroupOfLetters.position : positionSecondGroupOfLetters.position) + new Vector3((index % 2) * deltaPosLetters.x, -((index < nFirstCol ? index : index - nFirstCol) / 2) * deltaPosLetters.y, 0f);
             SpriteText label = letterObj.GetComponentInChildren<SpriteText>();
             label.Text = c.ToString();
 			UIButton button = letterObj.GetComponentInChildren<UIButton>();
@@ -177,13 +176,13 @@ public class MenuChooseCountry : MonoBehaviour {
 				PlayerManager.manager.currentCountry = currentCountryCode;
 				// The open panels that show the country are refreshed here; each one is updated
 				// only if it exists.
-				if ((Boolean)StatsCountriesPanel.manager) {
+				if (StatsCountriesPanel.manager) {
 					StatsCountriesPanel.manager.ResetStats();
 				}
-				if ((Boolean)StatsGeneralPanel.manager) {
+				if (StatsGeneralPanel.manager) {
 					StatsGeneralPanel.manager.ResetCtryFlag();
 				}
-				if ((Boolean)MenuGameModes.manager) {
+				if (MenuGameModes.manager) {
 					MenuGameModes.manager.ResetCtryFlag();
 				}
 				Destroy(gameObject);
