@@ -65,15 +65,15 @@ public class MenuBuyCreditsANDROID : MonoBehaviour {
 		CreditsManager.manager.credits += chipsNumber;
 		step = STEP.ok;
 		SetCreditsText();
-		if (MenuPause.manager) {
+		if ((Boolean)MenuPause.manager) {
 			MenuPause.manager.SetCredits();
 		}
-        if (MenuMarket.manager) {
+        if ((Boolean)MenuMarket.manager) {
             MenuMarket.manager.SetCredits();
         }
-		if (message) {
+		if ((Boolean)message) {
 			// Falls back to the raw key when LANG is absent; the text takes the chip count as {0}.
-			message.GetComponent<SpriteText>().Text = String.Format(LANG.manager?LANG.manager.TEXT ("CHIPS_ADDED_SUCCESS"):"CHIPS_ADDED_SUCCESS", chipsNumber);
+			message.GetComponent<SpriteText>().Text = String.Format((Boolean)LANG.manager?LANG.manager.TEXT ("CHIPS_ADDED_SUCCESS"):"CHIPS_ADDED_SUCCESS", chipsNumber);
 			Invoke("DestroyMessage", 3f);
 		}
 		backButton.SetActiveRecursively(true);
@@ -85,8 +85,8 @@ public class MenuBuyCreditsANDROID : MonoBehaviour {
 
 	void PurchaseFailed(String productIdentifier) {
 		step = STEP.ok;
-		if (message) {
-			message.GetComponent<SpriteText>().Text = LANG.manager?LANG.manager.TEXT ("ERROR_TRY_LATER"):"ERROR_TRY_LATER";
+		if ((Boolean)message) {
+			message.GetComponent<SpriteText>().Text = (Boolean)LANG.manager?LANG.manager.TEXT ("ERROR_TRY_LATER"):"ERROR_TRY_LATER";
 			Invoke("DestroyMessage", 3f);
 		}
 		backButton.SetActiveRecursively(true);
@@ -98,8 +98,8 @@ public class MenuBuyCreditsANDROID : MonoBehaviour {
 	/// </summary>
 	void PurchaseCanceled(string productIdentifier) {
 		step = STEP.ok;
-		if (message) {
-			message.GetComponent<SpriteText>().Text = LANG.manager?LANG.manager.TEXT ("ERROR_TRY_LATER"):"ERROR_TRY_LATER";
+		if ((Boolean)message) {
+			message.GetComponent<SpriteText>().Text = (Boolean)LANG.manager?LANG.manager.TEXT ("ERROR_TRY_LATER"):"ERROR_TRY_LATER";
 			Invoke("DestroyMessage", 3f);
 		}
 		backButton.SetActiveRecursively(true);
